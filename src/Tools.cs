@@ -1,58 +1,92 @@
-using Microsoft.Win32;
 using System;
+using Microsoft.Win32;
+using System.Management;
+using System.Security.Cryptography;
+using System.Windows;
 
 namespace briviVo
 {
     class Tools
     {
         /// <summary>
-        /// Returns null when the subkey is missing, the value name is absent, or anything throws. A
-        /// non-string value makes the cast throw, so that also yields null.
+        /// Returns the stored value. If the subkey or value is missing, it stores and returns
+        /// "brunel". Everything lives under HKLM, so a write needs rights on that hive.
         /// </summary>
-        public static string get_key(string path, string key)
+        public static String value(String pKey)
         {
-            try
+            RegistryKey RK;
+            RK = Registry.LocalMachine.OpenSubKey("Software\\calraRix\\briviVo");
+            if (RK == null)
             {
-                RegistryKey rk = Registry.CurrentUser;
-                rk = rk.OpenSubKey(path);
-                foreach (string k in rk.GetValueNames())
-                {
-                    if (k == key)
-                    {
-                        string result = (string)rk.GetValue(k);
-                        rk.Close();
-                        return result;
-                    }
-                }
-
-                rk.Close();
-                return null;
-            }
-            catch (Exception)
-            {
-                return null;
-            }
-        }
-        public static void set_key(string path, string key, string value)
-        {
-            // A null here may mean absent or unreadable. CreateSubKey also opens an existing
-            // subkey, so either branch ends with the value written.
-            if (get_key(path, key) == null)
-            {
-                RegistryKey rk = Registry.CurrentUser;
-                RegistryKey nk = rk.CreateSubKey(path, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                nk.SetValue(key, value);
-                nk.Close();
-                rk.Close();
+                RK = Registry.LocalMachine.CreateSubKey("Software\\calraRix\\briviVo");
+                RK = Registry.LocalMachine.OpenSubKey("Software\\calraRix\\briviVo", true);
+                RK.SetValue(pKey, "brunel");
             }
             else
             {
-                RegistryKey rk = Registry.CurrentUser;
-                RegistryKey nk = rk.OpenSubKey(path, true);
-                nk.SetValue(key, value);
-                nk.Close();
-                rk.Close();
+                if (RK.GetValue(pKey) == null)
+                {
+                    RK = Registry.LocalMachine.OpenSubKey("Software\\calraRix\\briviVo", true);
+                    RK.SetValue(pKey, "brunel");
+                }
+                else
+                {
+                    return RK.GetValue(pKey).ToString();
+                }
             }
+
+            return "brunel";
+        }
+
+        /// <summary>
+        /// Same pattern, but the default is "". The first call creates the subkey and an empty
+        /// value.
+        /// </summary>
+        public static String get_key(String pSubKey, String pKey)
+        {
+            RegistryKey RK;
+            RK = Registry.LocalMachine.OpenSubKey(pSubKey);
+            if (RK == null)
+            {
+                RK = Registry.LocalMachine.CreateSubKey(pSubKey);
+                RK = Registry.LocalMachine.OpenSubKey(pSubKey, true);
+                RK.SetValue(pKey, "");
+            }
+            else
+            {
+                if (RK.GetValue(pKey) == null)
+                {
+                    RK = Registry.LocalMachine.OpenSubKey(pSubKey, true);
+                    RK.SetValue(pKey, "");
+                }
+                else
+                {
+                    return RK.GetValue(pKey).ToString();
+                }
+            }
+
+            return "";
+        }
+
+        /// <summary>
+        /// Always returns true. A failure surfaces as an exception from the registry API instead.
+        /// </summary>
+        public static Boolean set_key(String pSubKey, String pKey, String pValue)
+        {
+            RegistryKey RK;
+            RK = Registry.LocalMachine.OpenSubKey(pSubKey, true);
+            if (RK == null)
+            {
+                RK = Registry.LocalMachine.CreateSubKey(pSubKey);
+                RK = Registry.LocalMachine.OpenSubKey(pSubKey, true);
+                RK.SetValue(pKey, pValue);
+            }
+            else
+            {
+                RK.SetValue(pKey, pValue);
+            }
+
+            return true;
         }
     }
 }

@@ -18,6 +18,24 @@ namespace briviVo
             InitializeComponent();
         }
 
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            txtURL.Text = Tools.get_key("Software\\calraRix\\briviVo", "talleRel_URL");
+            reader = new ZKFPEngXControl.ZKFPEngX();
+            if (reader.InitEngine() != 0)
+            {
+                System.Windows.MessageBox.Show("No se ha podido conectar al sensor USB.", "Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                System.Environment.Exit(1);
+            }
+            reader.OnFeatureInfo += new ZKFPEngXControl.IZKFPEngXEvents_OnFeatureInfoEventHandler(reader_OnFeatureInfo);
+            reader.OnEnroll += new ZKFPEngXControl.IZKFPEngXEvents_OnEnrollEventHandler(reader_OnEnroll);
+
+            lblStatusResult.Content = "Esperando Huella...";
+            reader.BeginEnroll();
+            reader.ControlSensor(12, 1);
+            reader.ControlSensor(11, 1);
+        }
+
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             Tools.set_key("Software\\calraRix\\briviVo", "talleRel_URL", txtURL.Text);
