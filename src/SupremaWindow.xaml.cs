@@ -101,6 +101,7 @@ namespace briviVo
             // Capture runs on its own thread because CaptureSingleImage blocks until a finger is
             // placed (Timeout is int.MaxValue). On the UI thread it would freeze the window.
             workerThread = new Thread(DoWork);
+            workerThread.IsBackground = true;
             workerThread.Start();
             while (!workerThread.IsAlive) ;
             
