@@ -28,8 +28,7 @@ namespace briviVo
         Thread workerThread;
 
         /// <summary>
-        /// The same 384 appears literally in TemplateSize and in the template buffer. Keep all
-        /// three in step.
+        /// Sets TemplateSize on the scanner and the size of the template buffer.
         /// </summary>
         private const int MAX_TEMPLATE_SIZE = 384;
 
@@ -87,7 +86,7 @@ namespace briviVo
 
                 // Set properties (optional)
                 reader.Timeout = int.MaxValue; // CaptureSingleImage will wait until a fingerprint is captured.            
-                reader.TemplateSize = 384; // Setting TemplateSize will set multiple option data at once to optimize the template size.
+                reader.TemplateSize = MAX_TEMPLATE_SIZE; // Setting TemplateSize will set multiple option data at once to optimize the template size.
                 reader.DetectCore = false; // By setting DetectCore, template using core on rotated finger is generated too. (i.e. Finger up, Finger down)
 
             }
@@ -185,7 +184,7 @@ namespace briviVo
                         int quality;
                         // All 384 bytes are Base64-encoded at upload (512 characters), whatever
                         // templateSize Extract returns.
-                        byte[] template = new byte[384];
+                        byte[] template = new byte[MAX_TEMPLATE_SIZE];
                         int templateSize;
                         nRet = reader.Extract(template, out templateSize, out quality);
                         if (nRet == UFS_STATUS.UFS_OK)
