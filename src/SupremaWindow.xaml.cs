@@ -144,7 +144,7 @@ namespace briviVo
         {
             
 
-            string m_strError;
+            string strError;
             
             try
             {
@@ -171,10 +171,10 @@ namespace briviVo
                     if (nRet != UFS_STATUS.UFS_OK)
                     {
                         // The function failed to acquire an image
-                        UFScanner.GetErrorString(nRet, out m_strError);
+                        UFScanner.GetErrorString(nRet, out strError);
                         // Shown from the worker thread, so the loop waits until the box is
                         // dismissed. After that it captures again at once, with no pause.
-                        System.Windows.MessageBox.Show("Error: " + m_strError, "Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                        System.Windows.MessageBox.Show("Error: " + strError, "Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                     }
                     else
                     {
@@ -240,10 +240,10 @@ namespace briviVo
                         else
                         {
                             // Use GetErrorString to get the error message
-                            UFScanner.GetErrorString(nRet, out m_strError);
+                            UFScanner.GetErrorString(nRet, out strError);
                             this.Dispatcher.Invoke(() =>
                             {
-                                lblStatusResult.Content = "Error de extacción...\n\nCalidad de la huella: " + m_strError;
+                                lblStatusResult.Content = "Error de extacción...\n\nCalidad de la huella: " + strError;
                             });
                         }
 
